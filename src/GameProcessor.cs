@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameProcessor : MonoBehaviour
+{
+    public readonly TimeScaleManager TimeScaleManager = new TimeScaleManager();
+}
