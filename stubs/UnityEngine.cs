@@ -63,6 +63,7 @@ namespace UnityEngine
                 child.gameObject.Destroy();
             transform.SetParent(null);
             destroyed = true;
+            components.ForEach(c => c.destroyed = true);
             All.Remove(this);
             foreach (var behaviour in GetComponents<Behaviour>().Where(b => b.awake))
                 Engine.Call(behaviour, "OnDestroy");
