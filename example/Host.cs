@@ -46,8 +46,7 @@ public static class Host
     static void Tap(string name, string method, string[] args)
     {
         var target = GameObject.Find(name) ?? throw new ArgumentException(name + " is not showing");
-        var component = target.GetComponents<Component>().First(c => c.GetType().GetMethod(method) != null);
-        var m = component.GetType().GetMethod(method);
+        var (component, m) = target.GetComponents<Component>().Select(c => (c, c.GetType().GetMethod(method))).First(found => found.Item2 != null);
         m.Invoke(component, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray());
     }
 }
