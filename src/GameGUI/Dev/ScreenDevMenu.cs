@@ -12,7 +12,7 @@ namespace GameGUI.Dev
 
     int _pauseLevel = 0;
 
-    Dictionary<string, Transform> _cashControls = new Dictionary<string, Transform>(8);
+    Dictionary<string, Transform> _cachedControls = new Dictionary<string, Transform>(8);
 
     string _devMenuHeaderFormatString = "{0} memory(s/v):{1}\n{2}\n{3}";
 
@@ -63,15 +63,15 @@ namespace GameGUI.Dev
     /// </summary>
     public override void StartDisappearAnimation()
     {
-      // destroy cash controls that are not attached anywhere:
-      foreach (var kvp in _cashControls)
+      // destroy cached controls that are not attached anywhere:
+      foreach (var kvp in _cachedControls)
       {
-        if (kvp.Value.transform.parent == null)
+        if (kvp.Value.parent == null)
         {
           Destroy(kvp.Value.gameObject);
         }
       }
-      _cashControls.Clear();
+      _cachedControls.Clear();
       // Pops the level pushed on appear; if the manager stack is already empty, time scale is
       // forced back to 1 so the game never stays frozen.
       if (!Alg.Singleton<GameProcessor>.Instance.TimeScaleManager.IsEmpty())
@@ -109,11 +109,11 @@ namespace GameGUI.Dev
     {
       var control_id = toggleEvent;
       Transform control = null;
-      if (!_cashControls.TryGetValue(control_id, out control))
+      if (!_cachedControls.TryGetValue(control_id, out control))
       {
         control = DevHUD.FindControl(control_id, ScreenDevHUD.Side.Unspecified);
         if (control != null)
-          _cashControls[control_id] = control;
+          _cachedControls[control_id] = control;
       }
 
       // Detach before re-adding so AddControl places an existing control on the new side instead
@@ -123,7 +123,7 @@ namespace GameGUI.Dev
 
       if (control == null)
       {
-        _cashControls[control_id] = DevHUD.AddControl(control_id, IntToSide(state));
+        _cachedControls[control_id] = DevHUD.AddControl(control_id, IntToSide(state));
       }
       else
       {
