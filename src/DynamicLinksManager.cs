@@ -17,7 +17,7 @@ public class DynamicLinksManager : Alg.Singleton<DynamicLinksManager>
     private void OnDynamicLink(object sender, System.EventArgs args)
     {
         var dynamicLinkEventArgs = args as ReceivedDynamicLinkEventArgs;
-        Debug.LogFormat("Received dynamic link {0}", new[] {dynamicLinkEventArgs.ReceivedDynamicLink.Url.OriginalString});
+        Debug.LogFormat("Received dynamic link {0}", dynamicLinkEventArgs.ReceivedDynamicLink.Url.OriginalString);
         // Any received link sets the flag; its URL is only logged.
         UserStatsManager.GetUserStats().Data.IsRecievedNotification = true;
     }

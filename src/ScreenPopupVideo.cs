@@ -50,7 +50,7 @@ public class ScreenPopupVideo : GUIScreenBase
 
     void OnError(VideoPlayer source, string message)
     {
-      Debug.LogErrorFormat("VidePLayer got error: {0}", new []{message});
+      Debug.LogErrorFormat("VidePLayer got error: {0}", message);
     }
     
     private void Pop()
