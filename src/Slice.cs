@@ -34,12 +34,12 @@ public class Slice : MonoBehaviour
     {
         // Inactive children are included because the background stays disabled until
         // BackgroundFadeIn turns it on.
-        Image[] renderList = gameObject.GetComponentsInChildren<Image>(true);
-        foreach(Image renderer in renderList)
+        Image[] images = gameObject.GetComponentsInChildren<Image>(true);
+        foreach(Image image in images)
         {
-            if(renderer.name.Equals("Background"))
+            if(image.name.Equals("Background"))
             {
-                backgroundImage = renderer;
+                backgroundImage = image;
                 break;
             }
         }
@@ -92,23 +92,22 @@ public class Slice : MonoBehaviour
         UpdateDisplayName();
 
         // If nothing loads from this path, only the prize text is shown.
-        GameObject instantiatedPrefab = Resources.Load<GameObject>(_prize.GetPrefabPath());
-        if (instantiatedPrefab != null)
+        GameObject prefab = Resources.Load<GameObject>(_prize.GetPrefabPath());
+        if (prefab != null)
         {
-            var type = _prize.GetPrefabType();
-            switch (type)
+            switch (_prize.GetPrefabType())
             {
                 case PrizeBase.PrefabType.TwoD:
-                    Instantiate(instantiatedPrefab, Parent2D);
+                    Instantiate(prefab, Parent2D);
                     break;
                 case PrizeBase.PrefabType.ThreeD:
-                    Instantiate(instantiatedPrefab, Parent3D);
+                    Instantiate(prefab, Parent3D);
                     break;
                 case PrizeBase.PrefabType.Costume:
                     // Due to Renderer.OnWillRenderObject, new Camera in ScreenShop will cause issue! 
                     // Also duplicated costume color component will cause issue!
                     // Thus we need to detach it.
-                    GameObject instantiatedObject = Instantiate(instantiatedPrefab, Parent3D);
+                    GameObject instantiatedObject = Instantiate(prefab, Parent3D);
                     CostumeColor colorScript = instantiatedObject.GetComponent<CostumeColor>();
                     if (colorScript != null)
                     {
